@@ -4,8 +4,10 @@ namespace MilaLio.Setup
     {
         /// <summary>
         /// Whatever this URL's file name, the download is saved as MilaLio.appinstaller.
+        /// MILALIO_APPINSTALLER_URL, when set, takes the place of the vendor's URL.
         /// </summary>
-        public const string AppInstallerUrl =
+        public static readonly string AppInstallerUrl =
+            System.Environment.GetEnvironmentVariable("MILALIO_APPINSTALLER_URL") ??
             "https://downloads.vendor.example/AppPackages/WindowsApp/App.appinstaller";
     }
 }
